@@ -35,7 +35,7 @@ public class CameraController : MonoBehaviour {
             // each step.
             transform.position = Vector3.Lerp(transform.position, 
                 new Vector3(player.position.x * followMultiple.x, player.position.y * followMultiple.y, player.position.z * followMultiple.z) +
-                new Vector3(velocity.x * velocityMultiple.x, velocity.z * velocityMultiple.y, velocity.z * velocityMultiple.z) + offset,
+                new Vector3(velocity.x * velocityMultiple.x, velocity.y * velocityMultiple.y, velocity.z * velocityMultiple.z) + offset,
                 Time.deltaTime * smooth);
         }
     }

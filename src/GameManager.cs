@@ -60,7 +60,7 @@ public class GameManager : MonoBehaviour
 
 			awaked = true;
 
-            if (player.gunType == TankController.GunType.Machinegun)
+            if (player.gunType == TankController.GunType.MachineGun)
             {
                 buttonsMachineGun.SetActive(true);
                 buttonsFire.SetActive(false);
@@ -96,7 +96,7 @@ public class GameManager : MonoBehaviour
             {
                 player = FindObjectOfType<TankController>();
 
-                if (player.gunType == TankController.GunType.Machinegun)
+                if (player.gunType == TankController.GunType.MachineGun)
                 {
                     buttonsMachineGun.SetActive(true);
                     buttonsFire.SetActive(false);

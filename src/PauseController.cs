@@ -206,10 +206,10 @@ public class PauseController : MonoBehaviour
     {
         images = GetComponentsInChildren<Image>();
 
-        imagesAlpha = new float[images.Length - 1];
-        imagesRaycast = new bool[images.Length - 1];
+        imagesAlpha = new float[images.Length];
+        imagesRaycast = new bool[images.Length];
 
-        for (int i = 0; i < images.Length - 1; i++)
+        for (int i = 0; i < images.Length; i++)
         {
             imagesAlpha[i] = images[i].color.a;
             imagesRaycast[i] = images[i].raycastTarget;
