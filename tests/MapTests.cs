@@ -253,4 +253,19 @@ public class MapTests
         Assert.Equal(("3", "2"), (s.Get("T-34(Clone) TankController colliders.Length"), s.Get("T-34(Clone) TankController joints.Length")));
         Assert.Equal(("3", "3", "2"), (s.Get("EnemyTank EnemyController colliders.Length"), s.Get("EnemyTank EnemyController rigidbodies.Length"), s.Get("EnemyTank EnemyController joints.Length")));
     }
+
+    [Fact]
+    public void TheMenusGraphicsAndControlsSettingsApplyInTheMap()
+    {
+        Session s = new Session("T-34=1");
+        s.Run("frames 5\ntoggle GrassToggle\ntoggle FlareToggle\nchoose LightingDropdown 1\nchoose AntiAliasingDropdown 2\nslide ControlsSizeSlider 1");
+        s.Run("press StartButton\nframes 6\npress ActivateButton\nframes 30");
+        Camera camera = Session.Find("Main Camera").GetComponent<Camera>();
+        Assert.Equal((2, RenderingPath.DeferredShading, 2, true), (Session.Count("Blades"), camera.renderingPath, QualitySettings.antiAliasing, camera.GetComponent<FlareLayer>().enabled));
+        Assert.Equal(1.25f, s.Number("Controls RectTransform localScale.x"));
+
+        Session.Map();
+        camera = Session.Find("Main Camera").GetComponent<Camera>();
+        Assert.Equal((0, RenderingPath.Forward, 0, false), (Session.Count("Blades"), camera.renderingPath, QualitySettings.antiAliasing, camera.GetComponent<FlareLayer>().enabled));
+    }
 }

@@ -31,7 +31,7 @@ namespace UnityEngine
         internal static readonly List<Invocation> invokes = new List<Invocation>();
         static readonly List<(Object obj, float time)> destroys = new List<(Object, float)>();
         static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
-        static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
+        static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
         internal static string sceneName = "";
         internal static string pendingScene;
         internal static AsyncOperation loading;
@@ -191,13 +191,13 @@ namespace UnityEngine
         /// <summary>The named method of any access, with or without its one parameter.</summary>
         public static MethodInfo FindMethod(Type type, string name, int parameters = -1)
         {
-            if (methods.TryGetValue((type, name + parameters), out MethodInfo found))
+            if (methods.TryGetValue((type, name, parameters), out MethodInfo found))
                 return found;
             for (Type t = type; t != null && found == null; t = t.BaseType)
                 found = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
                     .FirstOrDefault(m => m.Name == name && !m.IsGenericMethodDefinition && m.GetParameters().Length <= 1
                         && (parameters < 0 || m.GetParameters().Length == parameters));
-            return methods[(type, name + parameters)] = found;
+            return methods[(type, name, parameters)] = found;
         }
 
         /// <summary>Calls a method by name; an exception is printed and the frame goes on, as in Unity.</summary>
@@ -217,7 +217,7 @@ namespace UnityEngine
         }
 
         /// <summary>Sends a message to every component of an active scene object.</summary>
-        public static void SendMessage(GameObject g, string name, object arg)
+        static void SendMessage(GameObject g, string name, object arg)
         {
             if (g.inScene && g.activeInHierarchy)
                 foreach (Component c in g.components.ToArray())

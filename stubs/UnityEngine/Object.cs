@@ -36,9 +36,6 @@ namespace UnityEngine
             foreach (Component c in Host.LiveComponents())
                 if (c is T t)
                     return t;
-            foreach (GameObject g in Host.LiveObjects())
-                if (g is T t)
-                    return t;
             return null;
         }
 

@@ -76,8 +76,6 @@ namespace UnityEngine
             }
         }
 
-        public static bool GetIgnoreCollision(Collider2D collider1, Collider2D collider2) => ignored.Contains((collider1, collider2));
-
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask) => CircleCast(origin, 0, direction, distance, layerMask);
 
         /// <summary>The nearest enabled circle on an active object of the mask's layers that the
