@@ -2,7 +2,6 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
-using UnityEngine.Video;
 
 /// <summary>
 /// The game's scenes as Unity's scene files would hold them, built from the real classes: the

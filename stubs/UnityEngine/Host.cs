@@ -25,7 +25,7 @@ namespace UnityEngine
         public static readonly string[] layers = new string[32];
         public static TextWriter output = Console.Out;
         public static bool quit;
-        public const float frameTime = 0.02f;
+        const float frameTime = 0.02f;
 
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<Invocation> invokes = new List<Invocation>();
