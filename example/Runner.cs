@@ -112,7 +112,7 @@ public class Runner
 
     static float Number(string s) => float.Parse(s, CultureInfo.InvariantCulture);
 
-    static GameObject Find(string name) =>
+    public static GameObject Find(string name) =>
         Host.SceneObjects().FirstOrDefault(g => g.name == name) ?? throw new ArgumentException("no object named " + name);
 
     static T Get<T>(string name) where T : Component =>

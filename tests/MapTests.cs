@@ -5,7 +5,9 @@ using Xunit;
 /// <summary>Jobs 10 to 18: the map scene, started from the menu.</summary>
 public class MapTests
 {
-    static string Shoot(int times) => string.Concat(Enumerable.Repeat("hold Fire1\nframes 1\nrelease Fire1\nframes 50\n", times));
+    /// <summary>Main gun shots a cooldown apart, each hitting the target when one is named.</summary>
+    static string Shoot(int times, string target = null) =>
+        string.Concat(Enumerable.Repeat("hold Fire1\nframes 1\n" + (target == null ? "" : "hit TankBullet(Clone) " + target + " 50\n") + "release Fire1\nframes 50\n", times));
 
     [Fact]
     public void TheAxesDriveTheWheelsAtTheUpgradedSpeedAndTiltTheGun()
@@ -108,7 +110,7 @@ public class MapTests
     public void AnUnarmedTankShowsOnlyTheShotButtons()
     {
         Session s = new Session("GameStartPrefs=2", "T-34=1", "KV-2=1");
-        s.Run("frames 2\npress TankLeft\npress StartButton\nframes 6\npress ActivateButton\nframes 30");
+        s.Run("frames 2\npress TankLeft\n" + Session.StartMap);
         Assert.Equal(1, Session.Count("KV-2(Clone)"));
         Assert.Equal((0, 0, 1), (Session.Count("MachineGunButtons"), Session.Count("FireButtons"), Session.Count("ShotButtons")));
     }
@@ -165,7 +167,7 @@ public class MapTests
         Assert.Equal(1, Session.Count("Coin(Clone)"));
         Assert.Equal("0", s.Get("RocketSoldier HumanEnemyController hp"));
 
-        s.Run("release Fire1\nframes 50\n" + string.Concat(Enumerable.Repeat("hold Fire1\nframes 1\nhit TankBullet(Clone) RifleSoldier 50\nrelease Fire1\nframes 50\n", 4)));
+        s.Run("release Fire1\nframes 50\n" + Shoot(4, "RifleSoldier"));
         Assert.Equal(("8", "False"), (s.Get("RifleSoldier HumanEnemyController hp"), s.Get("RifleSoldier HumanEnemyController dead")));
         s.Run("hold Fire1\nframes 1\nhit TankBullet(Clone) RifleSoldier 50\nframes 1");
         Assert.Equal(("True", "Death2"), (s.Get("RifleSoldier HumanEnemyController dead"), s.Get("RifleSoldier Animation playing")));
@@ -259,7 +261,7 @@ public class MapTests
     {
         Session s = new Session("T-34=1");
         s.Run("frames 5\ntoggle GrassToggle\ntoggle FlareToggle\nchoose LightingDropdown 1\nchoose AntiAliasingDropdown 2\nslide ControlsSizeSlider 1");
-        s.Run("press StartButton\nframes 6\npress ActivateButton\nframes 30");
+        s.Run(Session.StartMap);
         Camera camera = Session.Find("Main Camera").GetComponent<Camera>();
         Assert.Equal((2, RenderingPath.DeferredShading, 2, true), (Session.Count("Blades"), camera.renderingPath, QualitySettings.antiAliasing, camera.GetComponent<FlareLayer>().enabled));
         Assert.Equal(1.25f, s.Number("Controls RectTransform localScale.x"));

@@ -30,11 +30,14 @@ public class Session
     /// <summary>A second start that sees what this one saved.</summary>
     public Session Restart() => new Session(prefsFile, new string[0]);
 
+    /// <summary>What a player does to start the chosen map from the menu.</summary>
+    public const string StartMap = "press StartButton\nframes 6\npress ActivateButton\nframes 30";
+
     /// <summary>A map started from the menu with an owned T-34 and no tutorial.</summary>
     public static Session Map(params string[] prefs)
     {
         Session s = new Session(prefs.Concat(new[] { "GameStartPrefs=2", "T-34=1", "CoinsCount=1000" }).ToArray());
-        s.Run("frames 2\npress StartButton\nframes 6\npress ActivateButton\nframes 30");
+        s.Run("frames 2\n" + StartMap);
         Assert.Equal("Desert", Host.ActiveScene.name);
         return s;
     }
@@ -65,5 +68,5 @@ public class Session
         .Select(l => float.Parse(l.Substring(key.Length + 3), System.Globalization.CultureInfo.InvariantCulture)).FirstOrDefault();
 
     public static int Count(string name) => Host.SceneObjects().Count(g => g.name == name && g.activeInHierarchy);
-    public static GameObject Find(string name) => Host.SceneObjects().First(g => g.name == name);
+    public static GameObject Find(string name) => Runner.Find(name);
 }
