@@ -126,13 +126,13 @@ public static partial class Scenes
         LookAtTarget look = Add<LookAtTarget>("EnemyGun", enemy.tankGun.transform);
         enemy.lookAtScripts = new[] { look };
         enemy.defaultTarget = Make("EnemyGunTarget", enemy.transform, -20, 1).transform;
-        enemy.gun = Make("EnemyBarrel", look.transform, -1, 0).transform;
+        // The barrel and shot point lie along the gun's x axis, which turns to face the player.
+        enemy.gun = Make("EnemyBarrel", look.transform, 1, 0).transform;
         enemy.shotCurve = Curve(0, 0, 1, 1);
-        enemy.startPos = new Vector3(-1, 0, 0);
-        enemy.shotOffset = new Vector3(-0.6f, 0, 0);
+        enemy.startPos = new Vector3(1, 0, 0);
+        enemy.shotOffset = new Vector3(0.6f, 0, 0);
         enemy.shotSpeed = 5;
-        enemy.shotTransform = Make("EnemyShotPoint", enemy.gun, -1, 0).transform;
-        enemy.shotTransform.localRotation = Quaternion.Euler(0, 0, 180);
+        enemy.shotTransform = Make("EnemyShotPoint", enemy.gun, 1, 0).transform;
         enemy.bullet = enemyBullet;
         enemy.shotParticle = shotParticle;
         enemy.coin = coin;

@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Turns this object around z each frame, eased, so its x axis faces the target.
+/// Turns this object around z each frame, eased, so its x axis faces the target; with none set,
+/// the target is the player's tank.
 /// </summary>
 public class LookAtTarget : MonoBehaviour
 {
@@ -10,6 +11,9 @@ public class LookAtTarget : MonoBehaviour
 
     void Update()
     {
+        if (!target && FindObjectOfType<TankController>())
+            target = FindObjectOfType<TankController>().transform;
+
         if (target)
         {
             Vector3 direction = target.position - transform.position;

@@ -122,6 +122,7 @@ public class MapTests
         s.Run("frames 150");
         Assert.Equal(0, Session.Count("EnemyBullet(Clone)"));
         s.Run("move T-34(Clone) 25 1\nframes 150");
+        Assert.Equal("T-34(Clone)", s.Get("EnemyGun LookAtTarget target"));
         Assert.True(Session.Count("EnemyBullet(Clone)") > 0);
         Assert.True(s.Number("EnemyBullet(Clone) Rigidbody2D velocity.x") < 0);
         s.Run("hold Fire1\nframes 1\nhit TankBullet(Clone) EnemyTank 50\nframes 1");
