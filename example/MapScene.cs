@@ -145,8 +145,8 @@ public static partial class Scenes
     {
         int enemyLayer = LayerMask.NameToLayer("Enemy");
         HumanEnemyController soldier = Add<HumanEnemyController>(name, null, x, 0.5f);
-        // The model is turned a quarter around y, as its moves and shots expect.
-        soldier.transform.localRotation = Quaternion.Euler(0, 90, 0);
+        // The model is turned half around y to face the player on its left, as its moves and shots expect.
+        soldier.transform.localRotation = Quaternion.Euler(0, 180, 0);
         soldier.gameObject.layer = enemyLayer;
         Animation animation = soldier.gameObject.AddComponent<Animation>();
         soldier.gameObject.AddComponent<Rigidbody2D>().freezeRotation = true;
@@ -161,9 +161,7 @@ public static partial class Scenes
         soldier.moveSpeed = 2;
         soldier.shotClip = Clip("Shot", 1);
         soldier.shotTransform = Make("ShotPoint", soldier.transform, 0, 1).transform;
-        soldier.shotTransform.localRotation = Quaternion.Euler(0, 90, 0);
         soldier.grenadeTransform = Make("GrenadePoint", soldier.transform, 0, 1.5f).transform;
-        soldier.grenadeTransform.localRotation = Quaternion.Euler(0, 90, 0);
         soldier.rocket = rocket;
         soldier.rifleBullet = rifleBullet;
         soldier.grenade = grenade;

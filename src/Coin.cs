@@ -52,7 +52,7 @@ public class Coin : MonoBehaviour
 
             Instantiate(pickupSound, transform.position, transform.rotation);
             Destroy(gameObject);
-            Destroy(fadeParticle, 5);
+            Destroy(fadeParticle.gameObject, 5);
         }
     }
 }

@@ -166,7 +166,8 @@ public class EnemyController : MonoBehaviour {
 
                 playerBlock.enabled = false;
 
-                for (int i = 0; i < Random.Range(minCoinsSpawn, maxCoinsSpawn); i++)
+                int coinsCount = Random.Range(minCoinsSpawn, maxCoinsSpawn);
+                for (int i = 0; i < coinsCount; i++)
                 {
                     Instantiate(coin, new Vector3(tankGun.transform.position.x, tankGun.transform.position.y, coin.transform.position.z), coin.transform.rotation);
                 }

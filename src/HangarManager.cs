@@ -352,7 +352,8 @@ public class HangarManager : MonoBehaviour
 	// Метод установки префсов
 	public void SetPrefs()
 	{
-		// Reloads amounts for the current tank; a missing key reads as 0.
+		// Reloads amounts and the gun choice for the current tank; a missing key reads as 0.
+		gunPref = PlayerPrefs.GetInt(tanks[tankIndex].tankPrefs + gunTypePrefs);
 		for (int u = 0; u < updates.Count; u++)
 		{
 			// Количество улучшения = префс этого улучшения

@@ -189,7 +189,7 @@ public class HumanEnemyController : MonoBehaviour {
                 {
                     shotLookAt.enabled = false;
 
-                    transform.Translate(transform.TransformDirection(Vector3.right) * moveSpeed * Time.deltaTime);
+                    transform.Translate(Vector3.right * moveSpeed * Time.deltaTime);
 
                     if (Time.time >= BulletShotTime)
                     {
@@ -225,14 +225,14 @@ public class HumanEnemyController : MonoBehaviour {
         // holds position.
         if (dist < distLimits.x)
         {
-            transform.Translate(transform.TransformDirection(Vector2.left) * moveSpeed * Time.deltaTime);
+            transform.Translate(Vector2.left * moveSpeed * Time.deltaTime);
 
             a.CrossFade(walkBackClip.name);
         }
 
         if (dist > distLimits.y)
         {
-            transform.Translate(transform.TransformDirection(Vector2.right) * moveSpeed * Time.deltaTime);
+            transform.Translate(Vector2.right * moveSpeed * Time.deltaTime);
 
             a.CrossFade(walkForwardClip.name);
         }

@@ -41,6 +41,8 @@ public class LanguageManager : MonoBehaviour
         {
             if (dropdowns[d] != null)
             {
+                // Clearing the options resets the value, so the selected index is kept aside.
+                int value = dropdowns[d].dropdown.value;
                 // Удалить все опции дропдауна
                 dropdowns[d].dropdown.ClearOptions();
 
@@ -54,6 +56,7 @@ public class LanguageManager : MonoBehaviour
                     // Добавляем опцию в лист дроп дауна
                     dropdowns[d].dropdown.options.Add(newOption);
                 }
+                dropdowns[d].dropdown.value = value;
                 // The options list is rebuilt, so the caption is refreshed to show the selected
                 // option's new text.
                 dropdowns[d].dropdown.RefreshShownValue();

@@ -36,6 +36,11 @@ public class MenuController : MonoBehaviour
             check = true;
         }
 
+        if(maxTimeOnStart)
+        {
+            time = maxTime;
+        }
+
         if (evaluateOnStart)
         {
             Evaluate();
@@ -44,11 +49,6 @@ public class MenuController : MonoBehaviour
         if (switchOnStart)
         {
             SwitchMenu();
-        }
-
-        if(maxTimeOnStart)
-        {
-            time = maxTime;
         }
     }
 

@@ -20,7 +20,7 @@ public class SizePrefs : MonoBehaviour
 		// smallest size 0.85.
 		newSize = Mathf.Lerp(sizeLerp.x, sizeLerp.y, PlayerPrefs.GetFloat(sizePrefs));
 		// sizeTarget must be assigned; unlike the slider it is not checked.
-		sizeTarget.localScale = new Vector2(newSize, newSize);
+		sizeTarget.localScale = new Vector3(newSize, newSize, 1);
 	}
 
 	/// <summary>
@@ -30,6 +30,6 @@ public class SizePrefs : MonoBehaviour
 	{
 		PlayerPrefs.SetFloat(sizePrefs, value);
 		newSize = Mathf.Lerp(sizeLerp.x, sizeLerp.y, value);
-		sizeTarget.localScale = new Vector2(newSize, newSize);
+		sizeTarget.localScale = new Vector3(newSize, newSize, 1);
 	}
 }

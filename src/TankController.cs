@@ -257,11 +257,14 @@ public class TankController : MonoBehaviour
 		// tank's track does not move a shared asset.
 		if (temp == 0)
 		{
+			// materials returns a copy, so the filled array is assigned back.
+			Material[] materials = caterpillar.materials;
 			for (var i = 0; i < caterpillarMat.Length; i++)
 			{
-				caterpillar.materials[i] = new Material(caterpillarMat[i]);
-				caterpillar.materials[i].SetTextureOffset("_MainTex", new Vector2(0, 0));
+				materials[i] = new Material(caterpillarMat[i]);
+				materials[i].SetTextureOffset("_MainTex", new Vector2(0, 0));
 			}
+			caterpillar.materials = materials;
 		}
 		if (firethrower)
         {
@@ -271,7 +274,7 @@ public class TankController : MonoBehaviour
 		{
 			manager = FindObjectOfType<GameManager>();
 		}
-		Camera.main.GetComponent<UnityStandardAssets.ImageEffects.Blur>().enabled = true;
+		Camera.main.GetComponent<UnityStandardAssets.ImageEffects.Blur>().enabled = false;
 		shotAnimTime = 1;
 		ammo = startAmmo;
 		SpeedPrefs = PlayerPrefs.GetFloat(tankName + speedPrefs);
@@ -302,7 +305,7 @@ public class TankController : MonoBehaviour
 		{
 			// Lerps toward the target pitch each step, so the gun eases into position instead of
 			// snapping.
-			gunPivot[i].localRotation = Quaternion.Lerp(gunPivot[i].localRotation, Quaternion.Euler(gunXRot, gunPivot[i].localRotation.y, gunPivot[i].localRotation.z), Time.fixedDeltaTime * rotationSmooth);
+			gunPivot[i].localRotation = Quaternion.Lerp(gunPivot[i].localRotation, Quaternion.Euler(gunXRot, gunPivot[i].localEulerAngles.y, gunPivot[i].localEulerAngles.z), Time.fixedDeltaTime * rotationSmooth);
 		}
 	}
 
@@ -553,12 +556,12 @@ public class TankController : MonoBehaviour
 			}
 			else
 			{
-				// Fading runs at curve length per second, so the sound dies out within about one
+				// Fading runs at the curve's duration per second, so the sound dies out within one
 				// second; the clamp below keeps the time inside the curve.
-				fireCurveTime -= Time.deltaTime * fireSoundCurve.length;
+				fireCurveTime -= Time.deltaTime * fireSoundCurve.keys[fireSoundCurve.length - 1].time;
 				firethrower.Stop();
 			}
-			fireCurveTime = Mathf.Clamp(fireCurveTime, 0, fireSoundCurve.length);
+			fireCurveTime = Mathf.Clamp(fireCurveTime, 0, fireSoundCurve.keys[fireSoundCurve.length - 1].time);
 			FireSound.volume = fireSoundCurve.Evaluate(fireCurveTime);
 		}
 

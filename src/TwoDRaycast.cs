@@ -14,8 +14,11 @@ public class TwoDRaycast : MonoBehaviour
 	
 	void Update () 
 	{
-		// With no hit the returned point is zero, so this object moves to the origin.
+		// With no hit this object holds its place.
 		hit = Physics2D.Raycast (rayPoint.position, rayDirection, Mathf.Infinity, rayMask);
-		transform.position = hit.point;
+		if (hit)
+		{
+			transform.position = hit.point;
+		}
 	}
 }

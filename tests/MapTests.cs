@@ -20,6 +20,9 @@ public class MapTests
         Assert.Equal(0.087f, s.Number("GunPivot Transform localRotation.x"), 3);
         s.Run("axis Vertical 5\nframes 100");
         Assert.Equal(0.174f, s.Number("GunPivot Transform localRotation.x"), 3);
+        Session.Find("GunPivot").transform.localRotation = Quaternion.Euler(20, 0, 30);
+        s.Run("frames 50");
+        Assert.Equal(30f, s.Number("GunPivot Transform localEulerAngles.z"), 1);
     }
 
     [Fact]
@@ -39,6 +42,8 @@ public class MapTests
         Assert.Equal(10, s.Number("CameraRig Transform position.x"), 1);
         Assert.Equal(5f, s.Number("Marker Transform position.x"));
         Assert.Equal(0f, s.Number("Marker Transform position.y"), 2);
+        s.Run("move MarkerPoint 30000 10\nframes 1");
+        Assert.Equal(5f, s.Number("Marker Transform position.x"));
     }
 
     [Fact]
@@ -191,6 +196,8 @@ public class MapTests
     public void DamageShowsOnTheBarAndSmokeAndZeroHealthEndsTheGame()
     {
         Session s = Session.Map("T-34HealthLevel=6", "T-34TankHealth=1.0");
+        UnityStandardAssets.ImageEffects.Blur blur = Session.Find("Main Camera").GetComponent<UnityStandardAssets.ImageEffects.Blur>();
+        Assert.False(blur.enabled);
         s.Run("move T-34(Clone) 25 1\nframes 150\nhit EnemyBullet(Clone) T-34(Clone) 10\nframes 100");
         Assert.Equal("200", s.Get("T-34(Clone) TankController hp"));
         Assert.Equal(200 / 220f, s.Number("HealthBar Slider value"), 2);
@@ -207,7 +214,7 @@ public class MapTests
         s.Run("call T-34(Clone) ApplyDamage 500\nframes 60\ncall T-34(Clone) AddHealth 50\nframes 1");
         Assert.Equal(("0", "True"), (s.Get("T-34(Clone) TankController hp"), s.Get("T-34(Clone) TankController destroyed")));
         Assert.Equal((1, "1"), (Session.Count("Explosion(Clone)"), s.Get("GameOverMenu MenuController time")));
-        Assert.True(Time.timeScale < 0.01f);
+        Assert.True(Time.timeScale < 0.01f && blur.enabled);
         s.Run("press RestartButton\nframes 2");
         Assert.Equal(("Desert", 1f, "220"), (Host.ActiveScene.name, Time.timeScale, s.Get("T-34(Clone) TankController hp")));
         s.Run("call T-34(Clone) ApplyDamage 500\nframes 60\npress MenuButton\nframes 1");

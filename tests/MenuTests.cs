@@ -204,12 +204,12 @@ public class MenuTests
     public void SettingsAreKeptAndSwitchTheLanguage()
     {
         Session s = new Session();
-        s.Run("frames 5\nchoose LanguageDropdown 1\nslide MusicSlider 0.2\nslide SoundSlider 0.7\nslide ButtonsSizeSlider 1\ntoggle VideoFlipToggle\ntoggle GrassToggle");
+        s.Run("frames 5\nchoose LightingDropdown 2\nchoose LanguageDropdown 1\nslide MusicSlider 0.2\nslide SoundSlider 0.7\nslide ButtonsSizeSlider 1\ntoggle VideoFlipToggle\ntoggle GrassToggle");
         Assert.Equal(("Танки", "Монеты: 12000"), (s.Shown("Title"), s.Shown("CoinsLabel")));
-        Assert.Equal("Прямое", s.Get("LightingDropdown Dropdown options.0.text"));
+        Assert.Equal(("Прямое", "2"), (s.Get("LightingDropdown Dropdown options.0.text"), s.Get("LightingDropdown Dropdown value")));
         Assert.Equal("0.2", s.Get("Music AudioSource volume"));
         Assert.Equal(0.7f, AudioListener.volume);
-        Assert.Equal("(1.25, 1.25, 0.00)", s.Get("MenuButtons RectTransform localScale"));
+        Assert.Equal("(1.25, 1.25, 1.00)", s.Get("MenuButtons RectTransform localScale"));
         Assert.Equal("(-1.00, -1.00, 0.00)", s.Get("IntroTexture RectTransform localScale"));
 
         Session next = s.Restart();

@@ -124,6 +124,18 @@ namespace UnityEngine
         public static Quaternion Euler(float x, float y, float z) =>
             AngleAxis(y, Vector3.up) * AngleAxis(x, Vector3.right) * AngleAxis(z, Vector3.forward);
 
+        /// <summary>The angles Euler builds this rotation from, each in 0 to 360.</summary>
+        public Vector3 eulerAngles
+        {
+            get
+            {
+                float ax = (float)Math.Asin(Mathf.Clamp(2 * (w * x - y * z), -1, 1));
+                float ay = (float)Math.Atan2(2 * (w * y + x * z), 1 - 2 * (x * x + y * y));
+                float az = (float)Math.Atan2(2 * (w * z + x * y), 1 - 2 * (x * x + z * z));
+                return new Vector3((ax * Mathf.Rad2Deg + 360) % 360, (ay * Mathf.Rad2Deg + 360) % 360, (az * Mathf.Rad2Deg + 360) % 360);
+            }
+        }
+
         public static Quaternion Inverse(Quaternion q)
         {
             float n = q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w;

@@ -35,6 +35,8 @@ namespace UnityEngine
             set => localPosition = parentTransform == null ? value : parentTransform.InverseTransformPoint(value);
         }
 
+        public Vector3 localEulerAngles => localRotation.eulerAngles;
+
         public Quaternion rotation
         {
             get => parentTransform == null ? localRotation : parentTransform.rotation * localRotation;

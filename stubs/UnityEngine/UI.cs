@@ -134,7 +134,12 @@ namespace UnityEngine.UI
             }
         }
 
-        public void ClearOptions() => options.Clear();
+        /// <summary>As in Unity, the value goes back to 0 without onValueChanged.</summary>
+        public void ClearOptions()
+        {
+            options.Clear();
+            current = 0;
+        }
 
         /// <summary>No caption is drawn here.</summary>
         public void RefreshShownValue() { }
