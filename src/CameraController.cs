@@ -10,7 +10,7 @@ public class CameraController : MonoBehaviour {
     public float smooth;
 
     Vector3 velocity;
-    Vector3 previousVelocity;
+    Vector3 previousPosition;
 
     void Start()
     {
@@ -25,10 +25,10 @@ public class CameraController : MonoBehaviour {
 
         if (player) 
         {
-            // previousVelocity holds the player's position from the last fixed step, so this is
-            // world units per second; e.g. a 0.1 move over a 0.02 step gives 5.
-            velocity = (player.position - previousVelocity) / Time.fixedDeltaTime;
-            previousVelocity = player.position;
+            // World units per second since the last fixed step; e.g. a 0.1 move over a 0.02 step
+            // gives 5.
+            velocity = (player.position - previousPosition) / Time.fixedDeltaTime;
+            previousPosition = player.position;
 
             // The target is scaled player position plus a velocity lead plus offset; inside
             // FixedUpdate Time.deltaTime equals fixedDeltaTime, so smooth sets the fraction closed

@@ -197,7 +197,7 @@ public class TankController : MonoBehaviour
 	private RaycastHit2D hit;
 	private RaycastHit2D hitBack;
 	private Vector3 velocity;
-	private Vector3 previousVelocity;
+	private Vector3 previousPosition;
 	private float currentOffset;
 	private float gunXRot;
 	private bool turn;
@@ -290,8 +290,8 @@ public class TankController : MonoBehaviour
 	{
 		// Velocity is taken from the position change per physics step rather than from the
 		// rigidbody, e.g. 0.2 units in a 0.02 s step gives 10.
-		velocity = (transform.position - previousVelocity) / Time.fixedDeltaTime;
-		previousVelocity = transform.position;
+		velocity = (transform.position - previousPosition) / Time.fixedDeltaTime;
+		previousPosition = transform.position;
 
 		if (!destroyed)
 		{
