@@ -108,7 +108,7 @@ public class MenuController : MonoBehaviour
     {
         for (int i = 0; i < images.Count; i++)
         {
-            images[i].image.color = new Color(images[i].image.color.r, images[i].image.color.g, images[i].image.color.b, fadeCurve.Evaluate(time) * (float)images[i].imageAlpha);
+            images[i].image.color = new Color(images[i].image.color.r, images[i].image.color.g, images[i].image.color.b, fadeCurve.Evaluate(time) * images[i].imageAlpha);
 
             // Raycast flips only on the first Evaluate after the direction changes, when check
             // still holds the old direction, and only for graphics that started as raycast
@@ -131,7 +131,7 @@ public class MenuController : MonoBehaviour
 
         for (int i = 0; i < rawImages.Count; i++)
         {
-            rawImages[i].image.color = new Color(rawImages[i].image.color.r, rawImages[i].image.color.g, rawImages[i].image.color.b, fadeCurve.Evaluate(time) * (float)rawImages[i].imageAlpha);
+            rawImages[i].image.color = new Color(rawImages[i].image.color.r, rawImages[i].image.color.g, rawImages[i].image.color.b, fadeCurve.Evaluate(time) * rawImages[i].imageAlpha);
 
             if (Switch)
             {
@@ -151,7 +151,7 @@ public class MenuController : MonoBehaviour
 
         for (int i = 0; i < texts.Count; i++)
         {
-            texts[i].text.color = new Color(texts[i].text.color.r, texts[i].text.color.g, texts[i].text.color.b, fadeCurve.Evaluate(time) * (float)texts[i].textAlpha);
+            texts[i].text.color = new Color(texts[i].text.color.r, texts[i].text.color.g, texts[i].text.color.b, fadeCurve.Evaluate(time) * texts[i].textAlpha);
 
             if (Switch)
             {

@@ -136,7 +136,7 @@ public class PauseController : MonoBehaviour
         {
             // The alpha eases toward curve × stored alpha × pauseMultiple, so everything fades out
             // as pauseMultiple drops toward 0.
-            images[i].color = Color.Lerp(images[i].color, new Color(images[i].color.r, images[i].color.g, images[i].color.b, fadeCurve.Evaluate(time) * (float)imagesAlpha[i] * pauseMultiple), Time.unscaledDeltaTime * smooth);
+            images[i].color = Color.Lerp(images[i].color, new Color(images[i].color.r, images[i].color.g, images[i].color.b, fadeCurve.Evaluate(time) * imagesAlpha[i] * pauseMultiple), Time.unscaledDeltaTime * smooth);
 
             if (Switch)
             {
@@ -165,7 +165,7 @@ public class PauseController : MonoBehaviour
 
         for (int i = 0; i < texts.Length; i++)
         {
-            texts[i].color = Color.Lerp(texts[i].color, new Color(texts[i].color.r, texts[i].color.g, texts[i].color.b, fadeCurve.Evaluate(time) * (float)textsAlpha[i] * pauseMultiple), Time.unscaledDeltaTime * smooth);
+            texts[i].color = Color.Lerp(texts[i].color, new Color(texts[i].color.r, texts[i].color.g, texts[i].color.b, fadeCurve.Evaluate(time) * textsAlpha[i] * pauseMultiple), Time.unscaledDeltaTime * smooth);
 
             if (Switch)
             {

@@ -422,7 +422,7 @@ public class TankController : MonoBehaviour
 				firstState.Stop();
 				secondState.Stop();
 				endState.Play();
-				GameObject Instance = Instantiate(explosionParticle, explosionPosition.transform.position, explosionPosition.transform.rotation) as GameObject;
+				GameObject Instance = Instantiate(explosionParticle, explosionPosition.transform.position, explosionPosition.transform.rotation);
 				Instance.transform.parent = explosionPosition.transform;
 				Camera.main.GetComponent<UnityStandardAssets.ImageEffects.Blur>().enabled = true;
 				manager.gameOverMenu.SwitchMenu();
@@ -460,7 +460,7 @@ public class TankController : MonoBehaviour
 			ammo--;
 			ShotTime = Time.time + shotTime;
 			shotAnimTime = 0;
-			GameObject Instance = Instantiate(shotParticle, shotTransform.position, shotTransform.rotation) as GameObject;
+			GameObject Instance = Instantiate(shotParticle, shotTransform.position, shotTransform.rotation);
 			Instance.transform.parent = shotTransform;
 			GameObject instance2 = Instantiate(bullet, shotTransform.position, shotTransform.rotation);
 			instance2.GetComponent<BulletPhysics>().damage = BulletDamage;
@@ -481,7 +481,7 @@ public class TankController : MonoBehaviour
 			if (CnControls.CnInputManager.GetButton("Fire3") && !destroyed && Time.time >= GunShotTime)
 			{
 				GunShotTime = Time.time + gunShotTime;
-				GameObject Instance = Instantiate(muzzleFlash, gunShotTransform.position, gunShotTransform.rotation) as GameObject;
+				GameObject Instance = Instantiate(muzzleFlash, gunShotTransform.position, gunShotTransform.rotation);
 				Instance.transform.parent = gunShotTransform;
 				GameObject instance = Instantiate(gunBullet, gunShotTransform.position, gunShotTransform.rotation);
 				instance.GetComponent<Rigidbody2D>().AddForce(instance.transform.TransformVector(gunBulletForce));
@@ -499,7 +499,7 @@ public class TankController : MonoBehaviour
 					if (!fireSound)
 					{
 						fireSound = true;
-						GameObject instance2 = Instantiate(fireStartSound, transform.position, transform.rotation) as GameObject;
+						GameObject instance2 = Instantiate(fireStartSound, transform.position, transform.rotation);
 						instance2.transform.parent = transform;
 					}
 				}
