@@ -7,10 +7,6 @@ using UnityEngine.UI;
 /// </summary>
 public class MapsManager : MonoBehaviour
 {
-	/// <summary>
-	/// Run when the map or tank selector changes; saves the chosen tank index only when it is
-	/// owned.
-	/// </summary>
 	public LoadSceneASync loader;
 	public List<Maps> maps = new List<Maps>();
 	public Selector mapSelector;
@@ -28,6 +24,10 @@ public class MapsManager : MonoBehaviour
 		SetScene();
 	}
 
+	/// <summary>
+	/// Run when the map or tank selector changes; saves the chosen tank index only when it is
+	/// owned.
+	/// </summary>
 	public void SetScene()
 	{
 		scene = mapSelector.index;
