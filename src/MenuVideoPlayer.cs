@@ -9,14 +9,14 @@ public class MenuVideoPlayer : MonoBehaviour
 
     public bool loopOnSecondClip;
 
-    /// <summary>
-    /// Plays the second clip once the first has reached its end, polled every physics step.
-    /// </summary>
     void Start()
     {
         firstPlayer.Play();
     }
 
+    /// <summary>
+    /// Plays the second clip once the first has reached its end, polled every physics step.
+    /// </summary>
     void FixedUpdate()
     {
         if(firstPlayer.time >= firstPlayer.clip.length)
