@@ -517,6 +517,8 @@ public class TankController : MonoBehaviour
 					}
 				}
 			}
+			// The curve's duration is the time of its last key.
+			float fireCurveDuration = fireSoundCurve.keys[fireSoundCurve.length - 1].time;
 			if (doFirethrower)
 			{
 				fireCurveTime += Time.deltaTime;
@@ -558,10 +560,10 @@ public class TankController : MonoBehaviour
 			{
 				// Fading runs at the curve's duration per second, so the sound dies out within one
 				// second; the clamp below keeps the time inside the curve.
-				fireCurveTime -= Time.deltaTime * fireSoundCurve.keys[fireSoundCurve.length - 1].time;
+				fireCurveTime -= Time.deltaTime * fireCurveDuration;
 				firethrower.Stop();
 			}
-			fireCurveTime = Mathf.Clamp(fireCurveTime, 0, fireSoundCurve.keys[fireSoundCurve.length - 1].time);
+			fireCurveTime = Mathf.Clamp(fireCurveTime, 0, fireCurveDuration);
 			FireSound.volume = fireSoundCurve.Evaluate(fireCurveTime);
 		}
 
