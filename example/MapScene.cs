@@ -161,7 +161,9 @@ public static partial class Scenes
         soldier.moveSpeed = 2;
         soldier.shotClip = Clip("Shot", 1);
         soldier.shotTransform = Make("ShotPoint", soldier.transform, 0, 1).transform;
+        soldier.shotTransform.localRotation = Quaternion.identity;
         soldier.grenadeTransform = Make("GrenadePoint", soldier.transform, 0, 1.5f).transform;
+        soldier.grenadeTransform.localRotation = Quaternion.identity;
         soldier.rocket = rocket;
         soldier.rifleBullet = rifleBullet;
         soldier.grenade = grenade;

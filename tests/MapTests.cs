@@ -151,11 +151,13 @@ public class MapTests
         Session s = Session.Map();
         s.Run("move T-34(Clone) 20 1\nframes 250");
         Assert.True(Session.Count("Rocket(Clone)") > 0);
+        Assert.True(s.Number("Rocket(Clone) Rigidbody2D velocity.x") < 0);
         Assert.True(s.Number("RocketSoldier Transform position.x") < 59);
         Assert.Equal("80", s.Get("RifleSoldier Transform position.x"));
         s.Run("move T-34(Clone) 55 1\nframes 100");
         Assert.True(Session.Count("RifleBullet(Clone)") > 0);
         Assert.True(Session.Count("Grenade(Clone)") > 0);
+        Assert.True(s.Number("Grenade(Clone) Rigidbody2D velocity.x") < 0);
         s.Run("move T-34(Clone) 75 1\nframes 10");
         Assert.True(s.Number("RifleSoldier Transform position.x") > 80);
     }
